@@ -3,11 +3,9 @@ using Autodesk.Revit.UI;
 using Brimeto.AuthAPI;
 using Brimeto.AuthAPI.View;
 using Brimeto.Ribbon.Utils;
-using Persimmon.UI.Utils;
 using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;
-using UILanguageLib;
 
 namespace Brimeto.Ribbon.OverRide
 {
