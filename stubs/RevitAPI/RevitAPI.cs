@@ -124,7 +124,7 @@ namespace Autodesk.Revit.DB
 
         public ICollection<ElementId> ToElementIds() => elements.Select(e => e.Id).ToList();
 
-        public IEnumerator<Element> GetEnumerator() => elements.ToList().GetEnumerator();
+        public IEnumerator<Element> GetEnumerator() => elements.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
