@@ -300,8 +300,7 @@ namespace Brimeto.Ribbon.OverRide
                 tx.Start(LocalisedTexts.ClearOverridesTransactionName);
 
                 // Each listed id is reset in every checked view, whether or not that view held an
-                // override for it. The dialog count is ids times nothing; it reports ids and views
-                // separately.
+                // override for it. The dialog reports the ids and the views separately.
                 foreach (ElementId id in OverridenIds)
                 {
                     foreach (RvtViewModel view in Views)
