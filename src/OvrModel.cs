@@ -316,8 +316,7 @@ namespace Brimeto.Ribbon.OverRide
 
                 if (tx.HasEnded())
                 {
-                    IEnumerable<RvtViewModel> views = Views.Where(x => x.IsChecked);
-                    Utils.Utils.ShowInfoTD(LocalisedTexts.ProcessCompleted, string.Format(LocalisedTexts.ClearedElementsDialog, OverridenIds.Count, views.Count()));
+                    Utils.Utils.ShowInfoTD(LocalisedTexts.ProcessCompleted, string.Format(LocalisedTexts.ClearedElementsDialog, OverridenIds.Count, Views.Count(x => x.IsChecked)));
                 }
             }
         }
@@ -351,8 +350,7 @@ namespace Brimeto.Ribbon.OverRide
 
                 if (tx.HasEnded())
                 {
-                    IEnumerable<RvtViewModel> views = Views.Where(x => x.IsChecked);
-                    Utils.Utils.ShowInfoTD(LocalisedTexts.ProcessCompleted, string.Format(LocalisedTexts.CopiedElementsDialog, OverridenIds.Count, views.Count()));
+                    Utils.Utils.ShowInfoTD(LocalisedTexts.ProcessCompleted, string.Format(LocalisedTexts.CopiedElementsDialog, OverridenIds.Count, Views.Count(x => x.IsChecked)));
                 }
             }
         }
@@ -368,7 +366,6 @@ namespace Brimeto.Ribbon.OverRide
         {
             UIApplication uiApp = commandData.Application;
             Doc = uiApp.ActiveUIDocument.Document;
-            UIDocument uiDoc = uiApp.ActiveUIDocument;
 
             // This must run before the ActiveView check, because ActiveView is assigned only here.
             GetAllViews(Doc);
@@ -419,9 +416,6 @@ namespace Brimeto.Ribbon.OverRide
         public override Result Process(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             UIApplication uiApp = commandData.Application;
-            Autodesk.Revit.DB.Document doc = uiApp.ActiveUIDocument.Document;
-
-            UIDocument uiDoc = uiApp.ActiveUIDocument;
 
             // Do the action indicated by the user
             CurrentAction?.Invoke(uiApp);
