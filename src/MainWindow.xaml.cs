@@ -3,7 +3,6 @@ using Autodesk.Revit.UI;
 using Brimeto.AuthAPI;
 using Brimeto.AuthAPI.View;
 using Brimeto.Ribbon.Utils;
-using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,5 +1,4 @@
 using Brimeto.AuthAPI.View;
-using System.CodeDom.Compiler;
 using System.Windows.Controls;
 
 namespace Brimeto.Ribbon.OverRide
